@@ -1,4 +1,3 @@
-using Assets.Scripts.Frame;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
