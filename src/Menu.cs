@@ -65,6 +65,7 @@ public class Menu : MonoBehaviour {
 
     private void OnBattleClick()
     {
+        BtnMusicManager(battleBtn);
         SceneManager.LoadSceneAsync("Game");
     }
 

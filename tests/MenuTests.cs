@@ -74,7 +74,7 @@ public class MenuTests : HostTest
         Run("click Menu/btnBar/shareBtn");
         Assert.Equal("click sound at volume 0.3", Said().Trim());
         Run("click Menu/btnBar/battleBtn");
-        Assert.Contains("scene Game loaded", Said());
+        Assert.Equal("click sound at volume 0.3\nscene Game loaded", Said().Trim());
     }
 
     [Fact]
