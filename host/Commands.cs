@@ -74,7 +74,7 @@ namespace Host
         {
             if (!t.gameObject.activeInHierarchy) return;
             var at = " at " + (Vector2)(t.position * (Screen.height / 2f));
-            if (t.tag == "Player") Engine.Report($"{path}: Player" + at);
+            if (t.tag == "Player") Engine.Report($"{path}: Player" + at + " facing " + (Vector2)t.up);
             var label = t.GetComponent<UILabel>();
             if (label && label.enabled && label.alpha > 0) Engine.Report($"{path}: \"{label.text}\"" + at + (label.color == Color.red ? " (red)" : ""));
             var sprite = t.GetComponent<UISprite>();
@@ -84,7 +84,7 @@ namespace Host
             var input = t.GetComponent<UIInput>();
             if (input) Engine.Report($"{path}: input \"{input.value}\"");
             var camera = t.GetComponent<Camera>();
-            if (camera && camera.enabled) Engine.Report($"{path}: camera rect {camera.rect}");
+            if (camera && camera.enabled) Engine.Report($"{path}: camera rect {camera.rect}" + at);
             foreach (Transform child in t) Show(child, path + "/" + child.name);
         }
     }

@@ -240,7 +240,7 @@ namespace Host
 
         static void Button(string name, GameObject parent, float x, float y)
         {
-            var button = Make(name, parent, x, y);
+            var button = Sprite(name, parent, name, x, y).gameObject;
             button.AddComponent<UIButton>();
             button.AddComponent<UIPlaySound>();
         }
