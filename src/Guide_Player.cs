@@ -22,6 +22,7 @@ public class Guide_Player : MonoBehaviour {
 
 	private int mouseTouch = 0;
 	private Vector2 mousePos;
+	private bool tapped;
 	private Vector2 beforePos;
 	private Vector2 curPos;
 
@@ -48,6 +49,7 @@ public class Guide_Player : MonoBehaviour {
 	void Update () {
 		if (Input.GetMouseButtonDown (0)) {
 			mousePos = UICamera.currentCamera.ScreenToWorldPoint (Input.mousePosition);
+			tapped = true;
 
 			// The quadrants have to be tapped in order, bottom right, top right, then top left;
 			// mouseTouch holds the progress from 0 to 3.
@@ -88,9 +90,11 @@ public class Guide_Player : MonoBehaviour {
 
 		// After the taps, the first two kills need a tap in the left side area shown by the hand;
 		// after that any tap attacks.
-		if (Input.GetMouseButtonDown (0)) {
+		// A tap is kept by Update until the next physics step, which may come a frame later.
+		if (tapped) {
+			tapped = false;
 			if (rewardSystem.serialKill == 0) {
-				// Uses the position saved by Update this frame, because FixedUpdate does not
+				// Uses the position that Update saved with the tap, because FixedUpdate does not
 				// sample the pointer itself.
 				if (mousePos.x < -0.2f && mousePos.y < 0.2f) {
 					rewardSystem.Attack ();

@@ -42,7 +42,7 @@ public class PlayerController : MonoBehaviour
         // piece's position every frame.
         nameLabel.transform.parent = transform.parent;
         nameLabel.transform.localPosition = nameLabel.transform.localPosition - transform.localPosition; ;
-        offset = nameLabel.transform.localPosition - transform.localPosition;
+        offset = nameLabel.transform.localPosition;
         obj = Resources.Load("deathSprite", typeof(GameObject));
         // The default skin is swapped for one of six free skins, indices 0 to 5.
         if (PlayerPrefs.GetString("useSkin") == "role_0_skin_0")

@@ -58,6 +58,7 @@ public class GameTests : HostTest
     public void NpcsHaveDistinctNamesNeverThePlayersAndLabelsStayOverThem()
     {
         Start("Game", "Ember");
+        Player.transform.localPosition = new Vector3(200, 100);
         Run("wait 1");
         var labels = Npcs.Select(n => n.GetComponent<NpcAI>().nameLabel).ToList();
         var names = labels.Select(l => l.GetComponent<UILabel>().text).ToList();
