@@ -13,7 +13,7 @@ public class FillScreen : MonoBehaviour {
 		UIRoot ur = FindObjectOfType<UIRoot> ();
 
 		if (ur != null) {
-			float scale = (float)Screen.height / (float)Screen.width;
+			float scale = (float)Screen.height / Screen.width;
 			// Width comes from the height and the screen ratio, for example a height of 1920 at a
 			// ratio of 16/9 gives 1080.
 			bgSprite.width = Mathf.CeilToInt (bgSprite.height / scale);

@@ -67,13 +67,13 @@ public class GameFace : MonoBehaviour {
 		playerVelocity = player.GetComponent<Rigidbody2D> ().velocity;
 		// Turning the player off stops its movement during the pause without changing
 		// Time.timeScale.
-		player.gameObject.SetActive (false);
+		player.SetActive (false);
 	}
 
 	void OnStartClick () {
 		Menu.BtnMusicManager(startBtn);
 		pauseFace.SetActive (false);
-		player.gameObject.SetActive (true);
+		player.SetActive (true);
 		// Velocity is set after the player is active again, so it carries on as before the pause.
 		player.GetComponent<Rigidbody2D> ().velocity = playerVelocity;
 	}

@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour
         // The label is moved out from under the piece, and Update puts it back at offset plus the
         // piece's position every frame.
         nameLabel.transform.parent = transform.parent;
-        nameLabel.transform.localPosition = nameLabel.transform.localPosition - transform.localPosition; ;
+        nameLabel.transform.localPosition = nameLabel.transform.localPosition - transform.localPosition;
         offset = nameLabel.transform.localPosition;
         obj = Resources.Load("deathSprite", typeof(GameObject));
         // The default skin is swapped for one of six free skins, indices 0 to 5.
