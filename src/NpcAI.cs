@@ -32,7 +32,7 @@ public class NpcAI : MonoBehaviour {
     //击杀数
     public int killCount;
 
-    Object obj;
+    Object deathSpritePrefab;
 
     public int timer;
     private float rebirthTimer = 1f;
@@ -66,7 +66,7 @@ public class NpcAI : MonoBehaviour {
         nameLabel.parent = this.transform.parent;
         offset = nameLabel.localPosition - this.transform.localPosition;
 
-        obj = Resources.Load("deathSprite", typeof(GameObject));
+        deathSpritePrefab = Resources.Load("deathSprite", typeof(GameObject));
 
         rebirthSprite = transform.Find("rebirth").GetComponent<UISprite>();
 
@@ -297,7 +297,7 @@ public class NpcAI : MonoBehaviour {
     //显示死亡图标
     void ShowDeathSprite()
     {
-        deathSprite = Instantiate(obj, this.transform.parent) as GameObject;
+        deathSprite = Instantiate(deathSpritePrefab, this.transform.parent) as GameObject;
         deathSprite.transform.localPosition = this.transform.localPosition;
     }
 }

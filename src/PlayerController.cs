@@ -13,7 +13,7 @@ public class PlayerController : MonoBehaviour
     Vector3 offset;
     public int killCount;
     public AudioSource attackAudio;
-    Object obj;
+    Object deathSpritePrefab;
     public int timer;
     int highest;
     int total;
@@ -43,7 +43,7 @@ public class PlayerController : MonoBehaviour
         nameLabel.transform.parent = transform.parent;
         nameLabel.transform.localPosition = nameLabel.transform.localPosition - transform.localPosition;
         offset = nameLabel.transform.localPosition;
-        obj = Resources.Load("deathSprite", typeof(GameObject));
+        deathSpritePrefab = Resources.Load("deathSprite", typeof(GameObject));
         // The default skin is swapped for one of six free skins, indices 0 to 5.
         if (PlayerPrefs.GetString("useSkin") == "role_0_skin_0")
         {
@@ -147,7 +147,7 @@ public class PlayerController : MonoBehaviour
 
     void ShowDeathSprite()
     {
-        deathSprite = Instantiate(obj, transform.parent) as GameObject;
+        deathSprite = Instantiate(deathSpritePrefab, transform.parent) as GameObject;
         deathSprite.transform.localPosition = transform.localPosition;
     }
 
